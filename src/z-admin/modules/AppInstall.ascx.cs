@@ -1,7 +1,8 @@
 using System;
 using System.IO;
 using System.Web.UI.WebControls;
-using System.Xml;
+using System.Configuration;
+using System.Web.Configuration;
 
 /// <summary>
 /// The installer: creates the database from App_Data/schema.sql and the first back-office login, allowed
@@ -35,11 +36,11 @@ public class z_admin_modules_AppInstall : System.Web.UI.UserControl
                               strLogin, strPassword, ALL_MODULES);
 
         //-- installation done
-        string strConfigPath = Server.MapPath("~/web.config");
-        XmlDocument xmlConfig = new XmlDocument();
-        xmlConfig.Load(strConfigPath);
-        ((XmlElement)xmlConfig.SelectSingleNode("/configuration/appSettings/add[@key='RequireInstall']")).SetAttribute("value", "false");
-        xmlConfig.Save(strConfigPath);
+        // Saved through the configuration that the running application reads, so that it reads "false"
+        // at once, without the restart that a plain file write would trigger.
+        Configuration webConfig = WebConfigurationManager.OpenWebConfiguration(Request.ApplicationPath);
+        webConfig.AppSettings.Settings["RequireInstall"].Value = "false";
+        webConfig.Save();
 
         Response.Redirect("Default.aspx");
     }
