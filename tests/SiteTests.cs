@@ -24,6 +24,11 @@ public class InstallTests : IClassFixture<Site>
         client.Post("z-admin/Default.aspx", "tboxLogin", "admin", "tboxPassword", "secret", "btnInstall", "Install");
         Assert.Equal("/z-admin/Default.aspx", client.Location);
         Assert.Contains("<h1>Login to Z-Admin</h1>", client.Get("z-admin/Default.aspx"));
+
+        // what the site reads after a restart
+        string strConfig = File.ReadAllText(Path.Combine(site.Folder, "web.config"));
+        Assert.Contains("<add key=\"RequireInstall\" value=\"false\" />", strConfig);
+        Assert.Contains("<add name=\"zadmin\" connectionString=\"Data Source=|DataDirectory|zadmin.db\" />", strConfig);
     }
 }
 

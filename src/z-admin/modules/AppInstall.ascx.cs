@@ -36,11 +36,11 @@ public class z_admin_modules_AppInstall : System.Web.UI.UserControl
                               strLogin, strPassword, ALL_MODULES);
 
         //-- installation done
-        // Saved through the configuration that the running application reads, so that it reads "false"
-        // at once, without the restart that a plain file write would trigger.
-        Configuration webConfig = WebConfigurationManager.OpenWebConfiguration(Request.ApplicationPath);
+        Configuration webConfig = WebConfigurationManager.OpenWebConfiguration("~");
         webConfig.AppSettings.Settings["RequireInstall"].Value = "false";
         webConfig.Save();
+        // Mono saves without restarting the application, so the configuration that it reads is set too.
+        WebConfigurationManager.OpenWebConfiguration(Request.ApplicationPath).AppSettings.Settings["RequireInstall"].Value = "false";
 
         Response.Redirect("Default.aspx");
     }
