@@ -49,12 +49,16 @@ public class SiteTests : IClassFixture<InstalledSite>
         return client;
     }
 
-    // Signs a visitor in on Authorize.aspx with the data sealed from text, or with no data when text is null.
-    private Client Authorize(string text, string username, string password)
+    private string Sealed(string text)
+    {
+        return new Client(site).Get("probe.aspx?v=" + text).Split('|')[1];
+    }
+
+    // Signs a visitor in on Authorize.aspx with this data, or with none when it is null.
+    private Client Authorize(string data, string username, string password)
     {
         Client client = new Client(site);
-        string strPath = "z-admin/Authorize.aspx";
-        if (text != null) strPath += "?data=" + client.Get("probe.aspx?v=" + text).Split('|')[1];
+        string strPath = "z-admin/Authorize.aspx" + (data == null ? "" : "?data=" + data);
         client.Get(strPath);
         client.Post(strPath, "tboxUsername", username, "tboxPassword", password, "btnLogin", "Login");
         return client;
@@ -122,16 +126,20 @@ public class SiteTests : IClassFixture<InstalledSite>
     [Fact]
     public void VisitorSignIn_RedirectsWhenTheSealedGroupMatches()
     {
-        Assert.Equal("/news.aspx", Authorize("pages/news.aspx///3", "ann", "pw").Location);
+        Assert.Equal("/news.aspx", Authorize(Sealed("pages/news.aspx///3"), "ann", "pw").Location);
     }
 
     [Fact]
     public void VisitorSignIn_ShowsWhyItRefuses()
     {
-        Assert.Contains("Please enter your Username and Password.", Authorize("news.aspx///3", "ann", " ").Page);
-        Assert.Contains("Invalid Username or Password.", Authorize("news.aspx///3", "ann", "wrong").Page);
-        Assert.Contains("Sorry, this Account is disabled.", Authorize("news.aspx///3", "bob", "pw").Page);
+        string strData = Sealed("news.aspx///3");
+        Assert.Contains("Please enter your Username and Password.", Authorize(strData, "ann", " ").Page);
+        Assert.Contains("Invalid Username or Password.", Authorize(strData, "ann", "wrong").Page);
+        Assert.Contains("Sorry, this Account is disabled.", Authorize(strData, "bob", "pw").Page);
         Assert.Contains("Invalid return URL specified.", Authorize(null, "ann", "pw").Page);
-        Assert.Contains("You do not have permissions to view this page.", Authorize("news.aspx///03", "ann", "pw").Page);
+        // an altered value, though it would still name group 3
+        string strAltered = strData.Substring(0, 1) + (strData[1] == 'A' ? 'B' : 'A') + strData.Substring(2);
+        Assert.Contains("Invalid return URL specified.", Authorize(strAltered, "ann", "pw").Page);
+        Assert.Contains("You do not have permissions to view this page.", Authorize(Sealed("news.aspx///03"), "ann", "pw").Page);
     }
 }
