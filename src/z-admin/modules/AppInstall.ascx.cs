@@ -1,8 +1,8 @@
 using System;
-using System.IO;
-using System.Web.UI.WebControls;
 using System.Configuration;
+using System.IO;
 using System.Web.Configuration;
+using System.Web.UI.WebControls;
 
 /// <summary>
 /// The installer: creates the database from App_Data/schema.sql and the first back-office login, allowed
