@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="z_admin_Default2" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="z_admin_Default" %>
 <!DOCTYPE html>
 <html>
 <head><title>Z-Admin</title></head>

@@ -12,7 +12,7 @@ using System.Linq;
 /// Single page hosting every back-office screen. The order is fixed: installation first, then the
 /// theme, then the login check, then a module chosen from the session's allowed list.
 /// </summary>
-public class z_admin_Default2 : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
+public class z_admin_Default : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
     protected Literal litTitle;
     protected PlaceHolder phModule;
