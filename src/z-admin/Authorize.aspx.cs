@@ -33,7 +33,7 @@ public class z_admin_Authorize : System.Web.UI.Page, System.Web.SessionState.IRe
 
     #region SiteWideMethods
     //-----------------------------------------------------------------------------------------------------
-    // creation of strongly typed people of Profile and ApplicationInstance */
+    // creation of strongly typed properties of Profile and ApplicationInstance */
     //-----------------------------------------------------------------------------------------------------
     protected new System.Web.Profile.DefaultProfile Profile
     {

@@ -19,7 +19,7 @@ public class z_admin_Default : System.Web.UI.Page, System.Web.SessionState.IRequ
 
     #region SiteWideMethods
     //-----------------------------------------------------------------------------------------------------
-    // creation of strongly typed people of Profile and ApplicationInstance */
+    // creation of strongly typed properties of Profile and ApplicationInstance */
     //-----------------------------------------------------------------------------------------------------
     protected new System.Web.Profile.DefaultProfile Profile
     {
